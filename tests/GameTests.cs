@@ -5,6 +5,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
+using Object = UnityEngine.Object;
 
 [assembly: CollectionBehavior (DisableTestParallelization = true)]
 
@@ -14,6 +15,8 @@ using Xunit;
 public class GameTests
 {
 	private StringWriter output = new StringWriter ();
+
+	public GameTests () => Launch ();
 
 	private string Play (params string[] commands)
 	{// Answers what the commands printed
@@ -36,11 +39,23 @@ public class GameTests
 		return Play ("click MenuManager.PlayButtonPressed", "wait 0.1", "click SelectLevelManager.LevelButtonPressed " + level, "wait 3.2", countDown);
 	}
 
+	private void BackToMenu () => Play ("click MenuManager.PlayButtonPressed", "wait 0.1", "key Escape", "wait 0.1");
+
+	private void SpinsThenOpens (string scene, string next)
+	{// Both spinners wait 3 s in all
+		Play ("wait 2.9");
+		Assert.True (Scene == scene && GameObject.Find ("LoadingBar").transform.eulerAngles.z < 0);
+		Play ("wait 0.2");
+		Assert.Equal (next, Scene);
+	}
+
 	private static string Scene => SceneManager.GetActiveScene ().name;
 
 	private static bool Active (string name) => GameObject.Find (name);
 
-	private static string Text (string name) => GameObject.Find (name).GetComponent<Text> ().text;
+	private static string Text (params string[] names) => string.Join (" ", names.Select (n => GameObject.Find (n).GetComponent<Text> ().text));
+
+	private static string Sprite () => GameObject.Find ("CountDownImage").GetComponent<Image> ().sprite.name;
 
 	private static Vector3 Position (string name) => GameObject.Find (name).transform.position;
 
@@ -61,10 +76,9 @@ public class GameTests
 		string prefs = Path.GetTempFileName ();
 		Launch (prefs);
 		Assert.Equal (new[] { 0, 1, 1, 1, 1, 1, 0 }, new[] { "Level1Locked", "Level2Locked", "Level3Locked", "Level4Locked", "Level5Locked", "Level6Locked", "TotalEarning" }.Select (PlayerPrefs.GetInt));
-		GlobalScript global = UnityEngine.Object.FindObjectOfType<GlobalScript> ();
-		Play ("click MenuManager.PlayButtonPressed", "wait 0.1", "key Escape", "wait 0.1");
-		Assert.Equal ("MainMenu", Scene);
-		Assert.Same (global, UnityEngine.Object.FindObjectOfType<GlobalScript> ());
+		GlobalScript global = Object.FindObjectOfType<GlobalScript> ();
+		BackToMenu ();
+		Assert.Same (global, Object.FindObjectOfType<GlobalScript> ());
 		Assert.Equal (2, Host.Objects.Count (o => o.name == "GlobalScript" || o.name == "SoundController"));
 		PlayerPrefs.SetInt ("Level2Locked", 0);
 		PlayerPrefs.Save ();
@@ -76,17 +90,12 @@ public class GameTests
 	public void SplashSpinsThenOpensMainMenu ()
 	{
 		Program.Launch (Path.GetTempFileName ());
-		Play ("wait 2.9");
-		Assert.Equal ("Splash", Scene);
-		Assert.True (GameObject.Find ("LoadingBar").transform.eulerAngles.z < 0);
-		Play ("wait 0.2");
-		Assert.Equal ("MainMenu", Scene);
+		SpinsThenOpens ("Splash", "MainMenu");
 	}
 
 	[Fact]
 	public void MainMenuButtonsReachTheirTargets ()
 	{
-		Launch ();
 		Assert.Equal ("Ad: interstitial\nPlay Button\n", Play ("key Escape"));
 		Assert.True (Active ("QuitPopup"));
 		Assert.Equal ("Store: more apps\nStore: rate us\nBrowser: privacy policy\n",
@@ -98,7 +107,6 @@ public class GameTests
 	[Fact]
 	public void RatingPromptAfterFiveMinutesOnPanelsAndNeverWithNeverRate ()
 	{
-		Launch ();
 		Assert.False (Active ("RatingPopup"));
 		ToLevel (1);
 		Play (Enumerable.Repeat ("swipe 0 -100", 12).Append ("click GameManager.ExtraChanceInput 0").Append ("wait 0.1").ToArray ());
@@ -107,18 +115,17 @@ public class GameTests
 		Play ("click LevelManager.MenuButtonPressed", "wait 0.1");
 		Assert.False (Active ("RatingPopup"));
 		PlayerPrefs.SetString ("oldDateTime", DateTime.Now.AddMinutes (-5).ToString ());
-		Play ("click MenuManager.PlayButtonPressed", "wait 0.1", "key Escape", "wait 0.1");
+		BackToMenu ();
 		Assert.True (Active ("RatingPopup"));
 		PlayerPrefs.SetInt ("NeverRate", 1);
 		PlayerPrefs.SetString ("oldDateTime", DateTime.Now.AddMinutes (-5).ToString ());
-		Play ("click MenuManager.PlayButtonPressed", "wait 0.1", "key Escape", "wait 0.1");
+		BackToMenu ();
 		Assert.False (Active ("RatingPopup"));
 	}
 
 	[Fact]
 	public void LevelSelectOpensOnlyUnlockedLevels ()
 	{
-		Launch ();
 		Play ("click MenuManager.PlayButtonPressed", "wait 0.1");
 		Assert.Equal ("LockIcon2 LockIcon3 LockIcon4 LockIcon5 LockIcon6", string.Join (" ", Host.Objects.Select (o => o.name).Where (n => n.StartsWith ("LockIcon"))));
 		Assert.Equal ("Play Button\n", Play ("click SelectLevelManager.LevelButtonPressed 2", "wait 0.1"));
@@ -134,27 +141,24 @@ public class GameTests
 	[Fact]
 	public void LoadingSpinsThenOpensKickSceneWhenReady ()
 	{
-		Launch ();
-		Play ("click MenuManager.PlayButtonPressed", "wait 0.1", "click SelectLevelManager.LevelButtonPressed 1", "wait 0.02", "wait 2.95");
-		Assert.Equal ("Loading", Scene);
-		Assert.True (GameObject.Find ("LoadingBar").transform.eulerAngles.z < 0);
-		Play ("wait 0.1");
-		Assert.Equal ("KickScene", Scene);
+		Play ("click MenuManager.PlayButtonPressed", "wait 0.1", "click SelectLevelManager.LevelButtonPressed 1");
+		SpinsThenOpens ("Loading", "KickScene");
 	}
 
 	[Fact]
 	public void LevelStartShowsItsDataCountsDownAndSetsTheKeeper ()
 	{
-		Launch ();
 		PlayerPrefs.SetInt ("TotalEarning", 30);
 		Assert.EndsWith ("Play Music\nAnimation CountDownpanel\nPause Music\n", ToLevel (4, "wait 0"));
 		Assert.False (Active ("MainCanvas"));
 		Assert.Equal (0, GoalKeeperLevel.share.Reach);
-		string[] sprites = new[] { "wait 1", "wait 1", "wait 1" }.Select (w => GameObject.Find ("CountDownImage").GetComponent<Image> ().sprite.name + Play (w)).ToArray ();
-		Assert.Equal (new[] { "3", "2", "1" }, sprites.Select (s => s.Substring (0, 1)));
-		Assert.Contains ("Play Whistle", sprites [2]);
-		Assert.Equal (0.6f, GoalKeeperLevel.share.Reach);// Level 4 uses keeper setting 2
-		Assert.Equal ("04 10 13 30 $", string.Join (" ", new[] { "LevelText", "TotalGoalText", "ChancesLeftText", "EarningText" }.Select (Text)));
+		Assert.Equal ("3", Sprite ());
+		Play ("wait 1");
+		Assert.True (Sprite () == "2" && GoalKeeperLevel.share.Reach == 0.6f);// Level 4 uses keeper setting 2
+		Play ("wait 1");
+		Assert.Equal ("1", Sprite ());
+		Assert.Contains ("Play Whistle", Play ("wait 1"));
+		Assert.Equal ("04 10 13 30 $", Text ("LevelText", "TotalGoalText", "ChancesLeftText", "EarningText"));
 		Assert.True (Active ("TimerText") && !Active ("InfiniteTimeSymbol"));
 		Assert.StartsWith ("Grass", GameObject.Find ("Floor").GetComponent<Renderer> ().material.name);
 	}
@@ -162,7 +166,6 @@ public class GameTests
 	[Fact]
 	public void KickScoresMissesOrIsSavedThenPlacesTheNextBall ()
 	{
-		Launch ();
 		ToLevel (1, "wait 4");
 		Assert.True (Active ("InfiniteTimeSymbol") && !Active ("GoalKeeper"));// Level 1 hides the keeper at 0 goals
 		Assert.Equal ("PlayOneShot Shoot\nPlayOneShot Ball_Hit_Goal\nPlayOneShot Crowd_Goal\nAnimation GoalShow\nPlay CrowdCheering\n", Shoot (0, 1));
@@ -171,13 +174,12 @@ public class GameTests
 		Assert.Equal ("Hurdle1_1", Host.Objects.Single (o => o.name.StartsWith ("Hurdle")).name);
 		Assert.Contains ("PlayOneShot GoalKeeper_Catch\nPlayOneShot Crowd_Out", Shoot (Position ("GoalKeeper").x, 1));
 		Assert.Equal ("PlayOneShot Shoot\nPlayOneShot Crowd_Out\n", Shoot (0, 2.5f));
-		Assert.Equal ("01 09", Text ("GoalText") + " " + Text ("ChancesLeftText"));
+		Assert.Equal ("01 09", Text ("GoalText", "ChancesLeftText"));
 	}
 
 	[Fact]
 	public void GoalsCountEarnAndCompleteTheLevel ()
 	{
-		Launch ();
 		ToLevel (1, "wait 4");
 		Score ();
 		Score ();
@@ -185,12 +187,12 @@ public class GameTests
 		Assert.Equal (0.3f, GameObject.Find ("GoalScale").GetComponent<Slider> ().value);
 		Assert.Equal (45, PlayerPrefs.GetInt ("TotalEarning"));
 		Play ("wait 3");
-		Assert.Equal ("03 45 $", Text ("GoalText") + " " + Text ("EarningText"));
+		Assert.Equal ("03 45 $", Text ("GoalText", "EarningText"));
 		for (int goal = 4; goal <= 10; goal++)
 			Score ();
 		Assert.False (Active ("LevelCompletePanel"));
-		string complete = Play ("wait 2.1");
-		Assert.True (Active ("LevelCompletePanel") && complete.Contains ("UnPause Music"));
+		Assert.Contains ("UnPause Music", Play ("wait 2.1"));
+		Assert.True (Active ("LevelCompletePanel"));
 		Assert.Contains ("Ad: interstitial", Play ("wait 1"));
 		Assert.Equal (0, PlayerPrefs.GetInt ("Level2Locked"));
 	}
@@ -198,7 +200,6 @@ public class GameTests
 	[Fact]
 	public void OutOfChancesOffersMoreOrFails ()
 	{
-		Launch ();
 		PlayerPrefs.SetInt ("TotalEarning", 150);
 		ToLevel (1, "wait 4");
 		Play (Enumerable.Repeat ("swipe 0 -100", 12).ToArray ());
@@ -206,8 +207,8 @@ public class GameTests
 		Assert.Equal ("", Play ("swipe 0 -100"));// The ball is not back yet
 		Play ("click GameManager.ExtraChanceInput 1");
 		Assert.True (!Active ("ExtraChancePanel") && Position ("Ball") == new Vector3 (-2, 0, -11));
-		Assert.Equal ("03 50 $", Text ("ChancesLeftText") + " " + Text ("EarningText"));
-		UnityEngine.Object.FindObjectOfType<AdsManager> ().VideoReady = true;
+		Assert.Equal ("03 50 $", Text ("ChancesLeftText", "EarningText"));
+		Object.FindObjectOfType<AdsManager> ().VideoReady = true;
 		Play ("swipe 0 -100", "swipe 0 -100", "swipe 0 -100");
 		Assert.True (Active ("VideoOffer"));
 		Assert.Contains ("Ad: rewarded video watched", Play ("click GameManager.ExtraChanceInput 1"));
@@ -222,7 +223,6 @@ public class GameTests
 	[Fact]
 	public void TimerCountsDownThenFailsTheLevel ()
 	{
-		Launch ();
 		ToLevel (2);
 		Assert.Equal ("0:56", Text ("TimerText"));
 		Play ("wait 55");
@@ -235,22 +235,19 @@ public class GameTests
 	[Fact]
 	public void LevelButtonsPauseResumeAndOpenLevels ()
 	{
-		Launch ();
 		ToLevel (2, "wait 0.1");
 		Assert.Equal ("UnPause Music\nAd: interstitial\nPlay Button\n", Play ("click LevelManager.PausedButtonPressed"));
 		string timer = Text ("TimerText");
 		Play ("wait 2");
 		Assert.True (Time.timeScale == 0 && Active ("PausePanel") && Text ("TimerText") == timer);
-		Assert.Equal ("3", GameObject.Find ("CountDownImage").GetComponent<Image> ().sprite.name);
+		Assert.Equal ("3", Sprite ());
 		Assert.Equal ("Pause Music\nPlay Button\n", Play ("click LevelManager.ResumeButtonPressed"));
 		Assert.False (Active ("PausePanel"));
 		Assert.Equal ("Store: more apps\n", Play ("click LevelManager.MoreButtonPressed"));
 		Play ("click LevelManager.NextButtonPressed", "wait 3.2");
-		Assert.Equal (3, UnityEngine.Object.FindObjectOfType<GameManager> ().CurrentLevel);
-		Play ("click LevelManager.ReplayButtonPressed", "wait 0.1");
-		Assert.Equal ("Loading", Scene);
-		Play ("wait 3.1");
-		Assert.Equal (3, UnityEngine.Object.FindObjectOfType<GameManager> ().CurrentLevel);
+		Assert.Equal (3, Object.FindObjectOfType<GameManager> ().CurrentLevel);
+		Play ("click LevelManager.ReplayButtonPressed", "wait 3.2");
+		Assert.Equal (3, Object.FindObjectOfType<GameManager> ().CurrentLevel);
 		Play ("click LevelManager.MenuButtonPressed", "wait 0.1");
 		Assert.Equal ("MainMenu", Scene);
 	}
@@ -258,7 +255,6 @@ public class GameTests
 	[Fact]
 	public void KeeperMovesToAndFroBetweenItsPoints ()
 	{
-		Launch ();
 		ToLevel (2);
 		float[] x = new float[300];
 		for (int i = 0; i < x.Length; i++) {

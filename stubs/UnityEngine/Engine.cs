@@ -114,8 +114,6 @@ namespace UnityEngine
 			set => localPosition = value - (parent == null ? Vector3.zero : parent.position);
 		}
 
-		public int childCount => children.Count;
-
 		public Transform GetChild (int index) => children [index];
 
 		public IEnumerator GetEnumerator () => children.ToList ().GetEnumerator ();
@@ -148,8 +146,6 @@ namespace UnityEngine
 			float distance = (target - current).magnitude;
 			return distance <= maxDistanceDelta ? target : current + (target - current) * (maxDistanceDelta / distance);
 		}
-
-		public override string ToString () => $"({x:0.##}, {y:0.##}, {z:0.##})";
 	}
 
 	public struct Color
