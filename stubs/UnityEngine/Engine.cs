@@ -352,13 +352,13 @@ namespace UnityEngine
 						call.due += call.repeat;
 					call.owner.Send (call.method);
 				}
-			foreach (Call call in routines.ToList ()) {
-				routines.Remove (call);
-				if (call.owner && (call.frame == frame || call.due > Time.time))
-					routines.Add (call);
-				else if (call.owner)
+			foreach (Call call in routines.ToList ())
+				if (!call.owner)
+					routines.Remove (call);
+				else if (call.frame < frame && call.due <= Time.time) {
+					routines.Remove (call);
 					Resume (call);
-			}
+				}
 			Input.Set (null, false, false, Input.mousePosition);
 		}
 
