@@ -195,14 +195,16 @@ public class GameManager : MonoBehaviour
 		ExtraChancePanel.SetActive (true);
 		if (FindObjectOfType<AdsManager> ().isRewardedVideoAvailable ()) {
 			ExtraChancePanel.transform.GetChild (0).transform.GetChild (0).gameObject.SetActive (true);
+			ExtraChancePanel.transform.GetChild (0).transform.GetChild (1).gameObject.SetActive (false);
 		} else {
 			ExtraChancePanel.transform .GetChild (0).transform.GetChild (1).gameObject.SetActive (true);
+			ExtraChancePanel.transform.GetChild (0).transform.GetChild (0).gameObject.SetActive (false);
 		}
 	}
 
 	/// <summary>
 	/// 0 declines and fails the level. 1 buys extra tries with a rewarded video if one is ready,
-	/// else with 100 money. Other values do nothing.
+	/// else with 100 money if the player has it. Other values do nothing.
 	/// </summary>
 	public void ExtraChanceInput (int UserAnswer)
 	{// Checking the User Input
@@ -215,10 +217,11 @@ public class GameManager : MonoBehaviour
 		case 1:
 			if (FindObjectOfType<AdsManager> ().isRewardedVideoAvailable ()) {// Rewarded Video Playing
 				FindObjectOfType<AdsManager> ().showRewardedVideo ();
-			} else {
-				// This deduction is not written to PlayerPrefs here. The next goal's save stores
-				// the lowered total.
+			} else if (Earning >= 100) {
 				Earning -= 100;
+				OldEarning = Earning;// Stops a count-up still running from the last goal
+				PlayerPrefs.SetInt ("TotalEarning", Earning);
+				PlayerPrefs.Save ();
 				UserReward ();
 			}
 			break;

@@ -137,9 +137,9 @@ public class LevelManager : MonoBehaviour
 
     private void TimeManager()
     {
-        if (LimitedTime) {
-            // Counts down while at least 1 s is left. For example, 75.4 s shows "1:15". Below 1 s
-            // the level fails.
+        if (LimitedTime && !GetComponent<GameManager>().LevelFinished) {
+            // Counts down until the target is reached, while at least 1 s is left. For example,
+            // 75.4 s shows "1:15". Below 1 s the level fails.
             if (LevelTime[CurrentLevel - 1] >= 1) {
                 LevelTime[CurrentLevel - 1] -= Time.deltaTime;
                 string minutes = Mathf.Floor(LevelTime[CurrentLevel - 1] / 60).ToString("0");

@@ -202,12 +202,14 @@ public class GameTests
 	{
 		PlayerPrefs.SetInt ("TotalEarning", 150);
 		ToLevel (1, "wait 4");
-		Play (Enumerable.Repeat ("swipe 0 -100", 12).ToArray ());
+		Play (Enumerable.Repeat ("swipe 0 -100", 11).ToArray ());
+		Score ();// The last chance scores, and its money is still counting up
 		Assert.True (Active ("PaidOffer") && !Active ("VideoOffer"));
 		Assert.Equal ("", Play ("swipe 0 -100"));// The ball is not back yet
-		Play ("click GameManager.ExtraChanceInput 1");
-		Assert.True (!Active ("ExtraChancePanel") && Position ("Ball") == new Vector3 (-2, 0, -11));
-		Assert.Equal ("03 50 $", Text ("ChancesLeftText", "EarningText"));
+		Play ("click GameManager.ExtraChanceInput 1", "wait 2");
+		Assert.True (!Active ("ExtraChancePanel") && Position ("Ball") == new Vector3 (-1, 0, -11));
+		Assert.Equal ("03 65 $", Text ("ChancesLeftText", "EarningText"));
+		Assert.Equal (65, PlayerPrefs.GetInt ("TotalEarning"));
 		Object.FindObjectOfType<AdsManager> ().VideoReady = true;
 		Play ("swipe 0 -100", "swipe 0 -100", "swipe 0 -100");
 		Assert.True (Active ("VideoOffer"));
@@ -215,6 +217,9 @@ public class GameTests
 		Play ("swipe 0 -100");
 		Assert.Equal ("02", Text ("ChancesLeftText"));
 		Play ("swipe 0 -100", "swipe 0 -100");
+		Object.FindObjectOfType<AdsManager> ().VideoReady = false;
+		Play ("click GameManager.ExtraChanceInput 1");// 65 is not enough
+		Assert.True (Active ("ExtraChancePanel") && Text ("ChancesLeftText", "EarningText") == "00 65 $");
 		string failed = Play ("click GameManager.ExtraChanceInput 0", "wait 1");
 		Assert.True (Active ("LevelFailedPanel") && !Active ("ExtraChancePanel"));
 		Assert.Equal ("Play CrowdOut\nUnPause Music\nAd: interstitial\n", failed);
@@ -230,6 +235,11 @@ public class GameTests
 		Assert.False (Active ("LevelFailedPanel"));
 		Play ("wait 2");
 		Assert.True (Active ("LevelFailedPanel"));
+		Play ("click LevelManager.ReplayButtonPressed", "wait 3.2", "wait 52");
+		for (int goal = 1; goal <= 10; goal++)
+			Score ();
+		Play ("wait 10");// Completed with a few seconds left
+		Assert.True (Active ("LevelCompletePanel") && !Active ("LevelFailedPanel"));
 	}
 
 	[Fact]
