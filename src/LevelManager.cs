@@ -2,7 +2,7 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using SceneManagement = UnityEngine.SceneManagement.SceneManager;
+using UnityEngine.SceneManagement;
 
 /// <summary>
 /// Drives the level: countdown, timer, hurdles, result panels and buttons. Per-level arrays use

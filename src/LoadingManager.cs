@@ -1,7 +1,7 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using SceneManagement = UnityEngine.SceneManagement.SceneManager;
+using UnityEngine.SceneManagement;
 
 public class LoadingManager : MonoBehaviour
 {
@@ -11,7 +11,7 @@ public class LoadingManager : MonoBehaviour
 	private IEnumerator Start ()
 	{
 		yield return new WaitForSeconds (2f);
-		GoTonextScene = SceneManagement.LoadSceneAsync ("KickScene");// load KickScene
+		GoTonextScene = SceneManager.LoadSceneAsync ("KickScene");// load KickScene
 		// With activation held back, Unity stops progress at 0.9. That is the value the loop waits
 		// for.
 		GoTonextScene.allowSceneActivation = false;

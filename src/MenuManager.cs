@@ -1,5 +1,5 @@
 using UnityEngine;
-using SceneManagement = UnityEngine.SceneManagement.SceneManager;
+using UnityEngine.SceneManagement;
 
 
 public class MenuManager : MonoBehaviour
