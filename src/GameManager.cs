@@ -146,8 +146,7 @@ public class GameManager : MonoBehaviour
 	{// Run after a goal Complete
 		TargetAchieved++;
 		// Float division gives a 0-1 slider fill. For example, 3 of 10 goals gives 0.3.
-		float CalTarget = (float)TargetAchieved / (float)TargetPoint [CurrentLevel - 1];
-		GoalScale.value = CalTarget;
+		GoalScale.value = (float)TargetAchieved / TargetPoint [CurrentLevel - 1];
 		GoalText.text = TargetAchieved.ToString ("00");
 		GoalShow.GetComponent<Animation> ().Play ();// Animation Texts(Goal)
 		GetComponent<AudioSource> ().clip = CrowdCheering;// Crowd sound
