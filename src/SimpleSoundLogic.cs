@@ -7,17 +7,17 @@ using UnityEngine;
 public class SimpleSoundLogic : MonoBehaviour {
 
     void Start() {
-        Kick.EventShoot +=new System.Action (OnShoot);
-        GoalKeeper.EventBallHitGK +=new System.Action (OnBallHitGK);
-        GoalDetermine.EventFinishShoot +=new GoalEvent (OnGoal);
+        Kick.EventShoot += OnShoot;
+        GoalKeeper.EventBallHitGK += OnBallHitGK;
+        GoalDetermine.EventFinishShoot += OnGoal;
     }
 
     void OnDestroy() {
-        // Removing with a new delegate still detaches the handler, because delegates compare equal
-        // by target and method.
-        Kick.EventShoot -=new System.Action (OnShoot);
-        GoalKeeper.EventBallHitGK -=new System.Action (OnBallHitGK);
-        GoalDetermine.EventFinishShoot -=new GoalEvent (OnGoal);
+        // Removing a method group detaches the handler, because delegates compare equal by target
+        // and method.
+        Kick.EventShoot -= OnShoot;
+        GoalKeeper.EventBallHitGK -= OnBallHitGK;
+        GoalDetermine.EventFinishShoot -= OnGoal;
     }
         
     void OnShoot() {
